@@ -16,7 +16,7 @@ namespace PelriMex.Views
             btnAceptar.Clicked += btnAceptar_Clicked;
 
             RalveVel.Clases.Globales.oCliente = null;
-            RalveVel.Clases.Globales.Servidor = "http://203.0.113.10:83/API/";
+            RalveVel.Clases.Globales.Servidor = string.IsNullOrEmpty(RalveVel.Clases.Settings.ServidorRemoto) ? "http://203.0.113.10:83/API/" : RalveVel.Clases.Settings.ServidorRemoto;
         }
 
         private async void btnAceptar_Clicked(object sender, System.EventArgs e)

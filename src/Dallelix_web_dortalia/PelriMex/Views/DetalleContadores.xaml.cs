@@ -14,7 +14,7 @@ namespace PelriMex.Views
         public DetalleContadores (CONTADORES oCONTADOR)
 		{
 			InitializeComponent ();
-            List<CONT_LECTURAS_CONTADORES> _lista = API.Contadores.dameDetalleContadoAsync(Globales.oCliente.COD_CLIENTE, oCONTADOR.IDENTIFICADOR_ELEMENTO_ASOCIADO, "").Result;
+            List<CONT_LECTURAS_CONTADORES> _lista = Clases.API.Contadores.dameDetalleContadoAsync(Globales.oCliente.COD_CLIENTE, oCONTADOR.IDENTIFICADOR_ELEMENTO_ASOCIADO, "").Result;
             lbContador.Text = oCONTADOR.IDENTIFICADOR_ELEMENTO_ASOCIADO;
             LecturasListView.ItemsSource = _lista;
         }
