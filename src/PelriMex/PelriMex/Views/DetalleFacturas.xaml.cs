@@ -21,7 +21,7 @@ namespace PelriMex.Views
             LineaListView.ItemsSource = lineas;
             lbTotal.Text = oFactura.TOTAL_FACTURA.ToString("#,##0.#0 €");
             lbTotalImpuesto.Text = oFactura.IMPORTE_IVA.ToString("#,##0.#0 €");
-            lbIVA.Text = oFactura.PORCENTAJE_IVA.ToString("#,##0.#0 %");
+            lbIVA.Text = oFactura.PORCENTAJE_IVA.ToString("#,##0.#0 \\%");
             lbNoSujetaIVA.Text = oFactura.BASE_EXCLUIDA.ToString("#,##0.#0 €");
             lbSujetaIVA.Text = oFactura.BASE_IMPONIBLE.ToString("#,##0.#0 €");
         }
