@@ -202,7 +202,8 @@ public class Trabajos : Prueba
         using var escucha = new System.Net.HttpListener();
         escucha.Prefixes.Add($"http://127.0.0.1:{puerto}/");
         escucha.Start();
-        _ = Task.Run(() => escucha.GetContext().Response.Close());
+        _ = Task.Run(() => { while (escucha.IsListening) try { escucha.GetContext().Response.Close(); } catch (Exception) { } });
+        Web.fileURLExits($"http://127.0.0.1:{puerto}/"); // the first call in a process loads the HTTP stack, often past its 300 ms
 
         Assert.True(Web.fileURLExits($"http://127.0.0.1:{puerto}/logo.png"));
         escucha.Stop();

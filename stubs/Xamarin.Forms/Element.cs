@@ -179,12 +179,10 @@ namespace Xamarin.Forms
         public string Title { get; set; }
     }
 
-    public abstract class TableSectionBase<T> : TableSectionBase, IEnumerable<T> where T : Element
+    public abstract class TableSectionBase<T> : TableSectionBase where T : Element
     {
         readonly List<T> children = new List<T>();
         public void Add(T item) => children.Add(item);
-        public IEnumerator<T> GetEnumerator() => children.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         public override IEnumerable<Element> LogicalChildren => children;
     }
 

@@ -26,7 +26,7 @@ namespace Xamarin.Forms
 
         public Task DisplayAlert(string title, string message, string cancel)
         {
-            MessagingCenter.Send(this, AlertSignalName, new AlertArguments(title, message, null, cancel));
+            MessagingCenter.Send(this, AlertSignalName, new AlertArguments(title, message, cancel));
             return Task.CompletedTask;
         }
     }
@@ -69,17 +69,15 @@ namespace Xamarin.Forms
 
     public sealed class AlertArguments
     {
-        public AlertArguments(string title, string message, string accept, string cancel)
+        public AlertArguments(string title, string message, string cancel)
         {
             Title = title;
             Message = message;
-            Accept = accept;
             Cancel = cancel;
         }
 
         public string Title { get; }
         public string Message { get; }
-        public string Accept { get; }
         public string Cancel { get; }
     }
 

@@ -12,10 +12,8 @@ using System.Xml.Linq;
 
 namespace Xamarin.Forms.Xaml
 {
-    [Flags]
     public enum XamlCompilationOptions
     {
-        Skip = 1,
         Compile = 2
     }
 
