@@ -226,7 +226,7 @@ namespace Xamarin.Forms
 
         internal override object GetValue(object source)
         {
-            var valor = string.IsNullOrEmpty(Path) || Path == "." ? source : source?.GetType().GetProperty(Path)?.GetValue(source);
+            var valor = source?.GetType().GetProperty(Path)?.GetValue(source);
             return StringFormat == null ? valor : string.Format(StringFormat, valor);
         }
     }

@@ -2,6 +2,7 @@
 // into real objects at run time. Attributes that only shape what a renderer draws are skipped.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -33,14 +34,14 @@ namespace Xamarin.Forms.Xaml
     {
         static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2009/xaml";
         static readonly Regex Binding = new Regex(@"^\{Binding\s*(Path=)?(?<path>[^,}\s]*)\s*(,\s*StringFormat='(?<format>[^']*)')?\s*\}$");
+        static readonly ConcurrentDictionary<Type, XElement> Roots = new ConcurrentDictionary<Type, XElement>();
         static readonly Regex StaticResource = new Regex(@"^\{StaticResource\s+(?<key>[^}\s]+)\s*\}$");
 
         public static TXaml LoadFromXaml<TXaml>(this TXaml view, Type callingType)
         {
-            var assembly = callingType.Assembly;
-            var root = assembly.GetManifestResourceNames().Where(n => n.EndsWith(".xaml"))
-                .Select(n => { using (var reader = new StreamReader(assembly.GetManifestResourceStream(n))) return XDocument.Parse(reader.ReadToEnd()).Root; })
-                .First(r => (string)r.Attribute(X + "Class") == callingType.FullName);
+            var root = Roots.GetOrAdd(callingType, type => type.Assembly.GetManifestResourceNames().Where(n => n.EndsWith(".xaml"))
+                .Select(n => { using (var reader = new StreamReader(type.Assembly.GetManifestResourceStream(n))) return XDocument.Parse(reader.ReadToEnd()).Root; })
+                .First(r => (string)r.Attribute(X + "Class") == type.FullName));
             Fill(view, root, (Element)(object)view);
             return view;
         }
