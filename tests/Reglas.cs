@@ -1,4 +1,5 @@
 using PelriMex.Views;
+using RalveVel.Clases;
 using Xunit;
 
 namespace PelriMex.Tests;
@@ -26,8 +27,10 @@ public class Reglas : Prueba
     [InlineData("", "600000003", "4321", "Por favor, introduzca un DNI válido.")]
     [InlineData("33333333P", "", "4321", "Por favor, introduzca un número de teléfono móvil válido.")]
     [InlineData("99999999R", "600000009", "9999", "Datos indicados no validos, cliente no reconocido")]
-    public void Registrarse_avisa_y_se_queda_en_el_registro(string dni, string movil, string banco, string aviso)
+    [InlineData("33333333P", "600000003", "4321", "Datos indicados no validos, cliente no reconocido", "x/")] // the server answers 404
+    public void Registrarse_avisa_y_se_queda_en_el_registro(string dni, string movil, string banco, string aviso, string rutaQueNoExiste = "")
     {
+        RalveVel.Clases.Settings.ServidorRemoto += rutaQueNoExiste;
         Abrir();
         Pulsar("¿No tiene cuenta?, Registrese");
         Escribir("edDNI", dni);
@@ -42,9 +45,11 @@ public class Reglas : Prueba
     [Theory]
     [InlineData("nueva", "otra")]
     [InlineData("", "")]
-    public void Cambiar_la_contrasena_rechaza_las_distintas_o_vacias(string clave, string repetida)
+    [InlineData("nueva", "nueva", "x/")] // the server answers 404
+    public void Cambiar_la_contrasena_rechaza_las_distintas_o_vacias_y_la_que_el_servidor_no_graba(string clave, string repetida, string rutaQueNoExiste = "")
     {
         Entrar("ana", "clave1");
+        Globales.Servidor += rutaQueNoExiste;
         Pulsar("datos.png");
         Escribir("edPASS1", clave);
         Escribir("edPASS2", repetida);
@@ -53,5 +58,21 @@ public class Reglas : Prueba
         Assert.Equal("Datos indicados no validos", Assert.Single(alertas));
         Entrar("ana", "clave1");
         Assert.IsType<MainPage>(Arriba);
+    }
+
+    [Theory]
+    [InlineData("contadores.png", null, typeof(ListadoContadores))]
+    [InlineData("contadores.png", "Ver lecturas", typeof(DetalleContadores))]
+    [InlineData("facturas.png", null, typeof(ListadoFacturas))]
+    [InlineData("facturas.png", "PDF", typeof(ListadoFacturas))]
+    public void Sin_conexion_las_paginas_avisan_y_la_app_sigue(string icono, string boton, Type pagina)
+    {
+        Entrar("ana", "clave1");
+        if (boton != null) Pulsar(icono);
+        Globales.Servidor = $"http://127.0.0.1:{Servidor.PuertoLibre()}/API/";
+        Pulsar(boton ?? icono);
+
+        Assert.Contains("Connection refused", Assert.Single(alertas));
+        Assert.IsType(pagina, Arriba);
     }
 }

@@ -92,6 +92,7 @@ public class Trabajos : Prueba
         Assert.Equal(new[]
         {
             $"2026 A 2 | Fecha: {Dia(-10)} | Pago: V2 | 252.00€",
+            $"2026 B 2 | Fecha: {Dia(-50)} | Pago: VB2 | 60.00€",
             $"2026 A 1 | Fecha: {Dia(-100)} | Pago: V1 | 131.00€",
             $"2025 A 3 | Fecha: {Dia(-364)} | Pago: V3 | 70.50€",
         }, Elementos("FacturasListView"));
@@ -115,6 +116,10 @@ public class Trabajos : Prueba
         Assert.Equal("21.00 %", Texto("lbIVA"));
         Assert.Equal("42.00 €", Texto("lbTotalImpuesto"));
         Assert.Equal("252.00 €", Texto("lbTotal"));
+
+        EnHilo(() => Arriba.Navigation.PopAsync());
+        Pulsar("Ver detalle", 1); // the same number in another series
+        Assert.Equal("2026 B 2", Texto("lbFactura"));
     }
 
     [Fact]
@@ -125,10 +130,10 @@ public class Trabajos : Prueba
         Pulsar("PDF", 1);
 
         var ruta = Assert.Single(abiertos);
-        Assert.Equal(Path.Combine(FileSystem.AppDataDirectory, "2026A1.pdf"), ruta);
+        Assert.Equal(Path.Combine(FileSystem.AppDataDirectory, "2026B2.pdf"), ruta);
         var pdf = File.ReadAllText(ruta);
         Assert.StartsWith("%PDF-", pdf);
-        Assert.Contains("(Factura 2026 A 1) Tj", pdf);
+        Assert.Contains("(Factura 2026 B 2) Tj", pdf);
     }
 
     [Fact]

@@ -16,8 +16,18 @@ namespace PelriMex.Views
         public ListadoContadores()
         {
             InitializeComponent();
-            oContadores = Clases.API.Contadores.dameListadoContadoresAsync(RalveVel.Clases.Globales.oCliente.COD_CLIENTE, "").Result;
-            ContadoresListView.ItemsSource = oContadores;
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                try
+                {
+                    oContadores = await Clases.API.Contadores.dameListadoContadoresAsync(RalveVel.Clases.Globales.oCliente.COD_CLIENTE, "");
+                    ContadoresListView.ItemsSource = oContadores;
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert("Atención", ex.Message, "Aceptar");
+                }
+            });
         }
 
         public void btnVer_clicked(object Sender, EventArgs args)

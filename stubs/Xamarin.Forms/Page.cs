@@ -107,6 +107,8 @@ namespace Xamarin.Forms
         /// <summary>Runs the action on the main thread; the task ends once it and every async void handler it started have finished.</summary>
         public static Task InvokeOnMainThreadAsync(Action action) => mainThread.Run(action);
 
+        public static void BeginInvokeOnMainThread(Action action) => mainThread.Post(_ => action(), null);
+
         sealed class MainThread : SynchronizationContext
         {
             readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();

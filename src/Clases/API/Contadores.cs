@@ -107,7 +107,7 @@ namespace PelriMex.Clases.API
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
                         request.Content = (json);
 
-                        lCntdrs = JsonConvert.DeserializeObject<List<CONTADORES>>(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result.ToString());
+                        lCntdrs = JsonConvert.DeserializeObject<List<CONTADORES>>((await (await client.SendAsync(request)).Content.ReadAsStringAsync()).ToString());
                     }
                 }
                 return lCntdrs;
@@ -143,7 +143,7 @@ namespace PelriMex.Clases.API
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
                         request.Content = (json);
 
-                        lCntdrs = JsonConvert.DeserializeObject<List<CONT_LECTURAS_CONTADORES>>(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result.ToString());
+                        lCntdrs = JsonConvert.DeserializeObject<List<CONT_LECTURAS_CONTADORES>>((await (await client.SendAsync(request)).Content.ReadAsStringAsync()).ToString());
                     }
                 }
                 return lCntdrs;

@@ -2,6 +2,7 @@ using PelriMex.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -14,23 +15,38 @@ namespace PelriMex.Views
         public ListadoFacturas()
         {
             InitializeComponent();
-            oFacturas = PelriMex.Clases.API.Facturas.dameFacturas(DateTime.Now.AddDays(-365), DateTime.Now, RalveVel.Clases.Globales.oCliente.COD_CLIENTE, "");
-            FacturasListView.ItemsSource = oFacturas.OrderByDescending(x => x.FECHA);
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                try
+                {
+                    oFacturas = await Task.Run(() => PelriMex.Clases.API.Facturas.dameFacturas(DateTime.Now.AddDays(-365), DateTime.Now, RalveVel.Clases.Globales.oCliente.COD_CLIENTE, ""));
+                    FacturasListView.ItemsSource = oFacturas.OrderByDescending(x => x.FECHA);
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert("Atención", ex.Message, "Aceptar");
+                }
+            });
         }
         public void btnVer_clicked(object Sender, EventArgs args)
         {
             var btn = (Button)Sender;
-            var ID = int.Parse(btn.CommandParameter.ToString());
-            var oFactura = oFacturas.Where(x => x.NUM_FACTURA == ID).FirstOrDefault();
+            var oFactura = (PelriMex.Data.FACTURAS)btn.BindingContext;
             Navigation.PushAsync(new DetalleFacturas(oFactura));
         }
         public void btnPDF_clicked(object Sender, EventArgs args)
         {
             var btn = (Button)Sender;
-            var ID = int.Parse(btn.CommandParameter.ToString());
-            var oFactura = oFacturas.Where(x => x.NUM_FACTURA == ID).FirstOrDefault();
-            byte[] arrArchivo = PelriMex.Clases.API.Facturas.dameFacturaPDF(oFactura.EJERCICIO, oFactura.NUM_FACTURA, oFactura.SERIE, oFactura.COD_CLIENTE, "");
-            RalveVel.Clases.Web.AbrirPDF(RalveVel.Clases.Web.SaveFile(arrArchivo, oFactura.EJERCICIO.ToString() + oFactura.SERIE + oFactura.NUM_FACTURA.ToString() + ".pdf"));
+            var oFactura = (PelriMex.Data.FACTURAS)btn.BindingContext;
+            try
+            {
+                byte[] arrArchivo = PelriMex.Clases.API.Facturas.dameFacturaPDF(oFactura.EJERCICIO, oFactura.NUM_FACTURA, oFactura.SERIE, oFactura.COD_CLIENTE, "");
+                RalveVel.Clases.Web.AbrirPDF(RalveVel.Clases.Web.SaveFile(arrArchivo, oFactura.EJERCICIO.ToString() + oFactura.SERIE + oFactura.NUM_FACTURA.ToString() + ".pdf"));
+            }
+            catch (Exception ex)
+            {
+                DisplayAlert("Atención", ex.Message, "Aceptar");
+            }
         }
     }
 }

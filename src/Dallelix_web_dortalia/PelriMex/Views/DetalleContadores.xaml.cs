@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using RalveVel.Clases;
 using PelriMex.Clases;
@@ -14,9 +15,19 @@ namespace PelriMex.Views
         public DetalleContadores (CONTADORES oCONTADOR)
 		{
 			InitializeComponent ();
-            List<CONT_LECTURAS_CONTADORES> _lista = Clases.API.Contadores.dameDetalleContadoAsync(Globales.oCliente.COD_CLIENTE, oCONTADOR.IDENTIFICADOR_ELEMENTO_ASOCIADO, "").Result;
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                try
+                {
+                    List<CONT_LECTURAS_CONTADORES> _lista = await Clases.API.Contadores.dameDetalleContadoAsync(Globales.oCliente.COD_CLIENTE, oCONTADOR.IDENTIFICADOR_ELEMENTO_ASOCIADO, "");
+                    LecturasListView.ItemsSource = _lista;
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert("Atención", ex.Message, "Aceptar");
+                }
+            });
             lbContador.Text = oCONTADOR.IDENTIFICADOR_ELEMENTO_ASOCIADO;
-            LecturasListView.ItemsSource = _lista;
         }
 	}
 }

@@ -24,13 +24,13 @@ namespace PelriMex.Views
         }
 
 
-        private void btnCambioPass_Clicked(object sender, EventArgs e)
+        private async void btnCambioPass_Clicked(object sender, EventArgs e)
         {
             bool bCambio = false;
 
             if (!string.IsNullOrEmpty(edPASS1.Text) && !string.IsNullOrEmpty(edPASS2.Text) && edPASS2.Text == edPASS1.Text)
             {
-                bCambio = RalveVel.Clases.API.Clientes.CambiaPassClienteAsync(RalveVel.Clases.Globales.oCliente.COD_CLIENTE, edPASS1.Text).Result;
+                bCambio = await RalveVel.Clases.API.Clientes.CambiaPassClienteAsync(RalveVel.Clases.Globales.oCliente.COD_CLIENTE, edPASS1.Text);
                 if (bCambio == true)
                 {
                     this.DisplayAlert("Atención", "Contraseña cambiada correctamente", "Aceptar");

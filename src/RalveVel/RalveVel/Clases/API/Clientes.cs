@@ -66,9 +66,9 @@ namespace RalveVel.Clases.API
 
                         var httpContent = new StringContent(data.ToString(), System.Text.Encoding.UTF8, "application/json");
                         request.Content = httpContent;
-                        var requestResult = httpClient.SendAsync(request);
-                        var result = requestResult.Result.Content.ReadAsStringAsync();
-                        bool bCorrecto = bool.Parse(result.Result.ToString());
+                        var requestResult = await httpClient.SendAsync(request);
+                        var result = await requestResult.Content.ReadAsStringAsync();
+                        bool bCorrecto = requestResult.IsSuccessStatusCode && bool.Parse(result.ToString());
                         return bCorrecto;
 
                     }
@@ -99,7 +99,7 @@ namespace RalveVel.Clases.API
                         request.Content = httpContent;
                         var requestResult = await httpClient.SendAsync(request);
                         var result = await requestResult.Content.ReadAsStringAsync();
-                        bool bCorrecto = bool.Parse(result.ToString());
+                        bool bCorrecto = requestResult.IsSuccessStatusCode && bool.Parse(result.ToString());
                         return bCorrecto;
                     }
                 }
