@@ -14,7 +14,7 @@ namespace PelriMex
         {
             InitializeComponent();
 
-            int totalContadores = Contadores.dameNumeroContadoresAsync(Globales.oCliente.COD_CLIENTE, "");
+            int totalContadores = Contadores.dameNumeroContadores(Globales.oCliente.COD_CLIENTE, "");
             lbTotalContadores.Text = totalContadores.ToString();
             lbParticipacion.Text = Globales.oCliente.PARTICIPACION_REGANTES.ToString();
         }

@@ -188,8 +188,8 @@ public class Trabajos : Prueba
     {
         Abrir();
 
-        Assert.Equal(1, Contadores.dameNumeroContadoresConLecturasAsync(1, ""));
-        Assert.Equal(0, Contadores.dameNumeroContadoresConLecturasAsync(3, ""));
+        Assert.Equal(1, Contadores.dameNumeroContadoresConLecturas(1, ""));
+        Assert.Equal(0, Contadores.dameNumeroContadoresConLecturas(3, ""));
         Assert.Equal(new[] { 1, 2 }, Clientes.dameClientes(1, "", "", "", 10).Select(c => c.COD_CLIENTE));
         Assert.Equal(new[] { 2 }, Clientes.dameClientes(1, "", "jos", "zam", 10).Select(c => c.COD_CLIENTE));
         Assert.Equal(new[] { 1 }, Clientes.dameClientes(1, "1", "", "", 10).Select(c => c.COD_CLIENTE));

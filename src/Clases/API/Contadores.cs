@@ -15,7 +15,7 @@ namespace PelriMex.Clases.API
         /// <summary>
         /// Devuelve el número de contadores que tiene asociados un cliente
         /// </summary>
-        public static int dameNumeroContadoresAsync(int CodCliente, string sSession)
+        public static int dameNumeroContadores(int CodCliente, string sSession)
         {
             try
             {
@@ -36,9 +36,7 @@ namespace PelriMex.Clases.API
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
                         request.Content = (json);
 
-                        int nCtdCtdsClt = int.Parse(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result.ToString());
-
-                        return nCtdCtdsClt;
+                        return int.Parse(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
                     }
                 }
             }
@@ -50,7 +48,7 @@ namespace PelriMex.Clases.API
         /// <summary>
         /// Devuelve el número de contadores que tiene asociados un cliente y que tienen lecturas
         /// </summary>
-        public static int dameNumeroContadoresConLecturasAsync(int CodCliente, string sSession)
+        public static int dameNumeroContadoresConLecturas(int CodCliente, string sSession)
         {
             try
             {
@@ -71,9 +69,7 @@ namespace PelriMex.Clases.API
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
                         request.Content = (json);
 
-                        int nCtdCtdsClt = int.Parse(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result.ToString());
-
-                        return nCtdCtdsClt;
+                        return int.Parse(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
                     }
                 }
             }
@@ -89,7 +85,7 @@ namespace PelriMex.Clases.API
         {
             try
             {
-                List<CONTADORES> lCntdrs = new List<CONTADORES>();
+                List<CONTADORES> lContadores = new List<CONTADORES>();
                 using (var client = new HttpClient())
                 {
                     using (var request = new HttpRequestMessage(HttpMethod.Post,
@@ -107,10 +103,10 @@ namespace PelriMex.Clases.API
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
                         request.Content = (json);
 
-                        lCntdrs = JsonConvert.DeserializeObject<List<CONTADORES>>((await (await client.SendAsync(request)).Content.ReadAsStringAsync()).ToString());
+                        lContadores = JsonConvert.DeserializeObject<List<CONTADORES>>(await (await client.SendAsync(request)).Content.ReadAsStringAsync());
                     }
                 }
-                return lCntdrs;
+                return lContadores;
             }
             catch (Exception ex)
             {
@@ -124,7 +120,7 @@ namespace PelriMex.Clases.API
         {
             try
             {
-                List<CONT_LECTURAS_CONTADORES> lCntdrs = new List<CONT_LECTURAS_CONTADORES>();
+                List<CONT_LECTURAS_CONTADORES> lLecturas = new List<CONT_LECTURAS_CONTADORES>();
                 using (var client = new HttpClient())
                 {
                     using (var request = new HttpRequestMessage(HttpMethod.Post,
@@ -143,10 +139,10 @@ namespace PelriMex.Clases.API
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
                         request.Content = (json);
 
-                        lCntdrs = JsonConvert.DeserializeObject<List<CONT_LECTURAS_CONTADORES>>((await (await client.SendAsync(request)).Content.ReadAsStringAsync()).ToString());
+                        lLecturas = JsonConvert.DeserializeObject<List<CONT_LECTURAS_CONTADORES>>(await (await client.SendAsync(request)).Content.ReadAsStringAsync());
                     }
                 }
-                return lCntdrs;
+                return lLecturas;
             }
             catch (Exception ex)
             {

@@ -16,7 +16,7 @@ namespace PelriMex.Clases.API
         /// </summary>
         public static List<FACTURAS> dameFacturas(DateTime? dpInicio, DateTime? dpFin, int CodCliente, string sSession)
         {
-            List<FACTURAS> lFcrs = new List<FACTURAS>();
+            List<FACTURAS> lFacturas = new List<FACTURAS>();
 
             using (var client = new HttpClient())
             {
@@ -37,11 +37,11 @@ namespace PelriMex.Clases.API
                     var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
                     request.Content = (json);
 
-                    lFcrs = JsonConvert.DeserializeObject<List<FACTURAS>>(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
+                    lFacturas = JsonConvert.DeserializeObject<List<FACTURAS>>(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
                 }
             }
 
-            return lFcrs;
+            return lFacturas;
         }
         /// <summary>
         /// Devuelve las líneas de detalle de una factura concreta
