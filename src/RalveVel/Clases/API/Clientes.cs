@@ -16,37 +16,34 @@ namespace RalveVel.Clases.API
 
         public static async Task<INMO_CLIENTES> AutentificaClienteAsync(string usuario, string password)
         {
-            using (var client = new HttpClient())
+            try
             {
-                try
+                using (HttpClient httpClient = new HttpClient())
                 {
-                    using (HttpClient httpClient = new HttpClient())
+                    JObject data = new JObject();
+                    data.Add("sUsuario", usuario);
+                    data.Add("sPassword", password);
+
+                    HttpContent content = new StringContent(JsonConvert.SerializeObject(data), System.Text.Encoding.UTF8, "application/json");
+                    HttpResponseMessage httpResponse = await httpClient.PostAsync(new Uri(Globales.Servidor + "Clientes/loginCliente"), content);
+
+                    if (httpResponse.IsSuccessStatusCode)
                     {
-                        JObject data = new JObject();
-                        data.Add("sUsuario", usuario);
-                        data.Add("sPassword", password);
-
-                        HttpContent content = new StringContent(JsonConvert.SerializeObject(data), System.Text.Encoding.UTF8, "application/json");
-                        HttpResponseMessage httpResponse = await httpClient.PostAsync(new Uri(Globales.Servidor + "Clientes/loginCliente"), content);
-
-                        if (httpResponse.IsSuccessStatusCode)
-                        {
-                            string sJSON = httpResponse.Content.ReadAsStringAsync().Result;
-                            object jsonResult = JsonConvert.DeserializeObject(sJSON);
-                            string jsonString = jsonResult.ToString();
-                            INMO_CLIENTES cliente = JsonConvert.DeserializeObject<INMO_CLIENTES>(jsonString);
-                            return cliente;
-                        }
-                        else
-                        {
-                            return null;
-                        }
+                        string sJSON = httpResponse.Content.ReadAsStringAsync().Result;
+                        object jsonResult = JsonConvert.DeserializeObject(sJSON);
+                        string jsonString = jsonResult.ToString();
+                        INMO_CLIENTES cliente = JsonConvert.DeserializeObject<INMO_CLIENTES>(jsonString);
+                        return cliente;
+                    }
+                    else
+                    {
+                        return null;
                     }
                 }
-                catch (Exception ex)
-                {
-                    throw ex;
-                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
             }
         }
 
@@ -57,7 +54,7 @@ namespace RalveVel.Clases.API
             {
                 using (HttpClient httpClient = new HttpClient())
                 {
-                    using (var request = new HttpRequestMessage(new HttpMethod("POST"), $"" + Globales.Servidor + "Login/grabaPassword"))
+                    using (var request = new HttpRequestMessage(new HttpMethod("POST"), Globales.Servidor + "Login/grabaPassword"))
                     {
                         JObject data = new JObject();
                         data.Add("CodCliente", CodCliente);
@@ -68,7 +65,7 @@ namespace RalveVel.Clases.API
                         request.Content = httpContent;
                         var requestResult = await httpClient.SendAsync(request);
                         var result = await requestResult.Content.ReadAsStringAsync();
-                        bool bCorrecto = requestResult.IsSuccessStatusCode && bool.Parse(result.ToString());
+                        bool bCorrecto = requestResult.IsSuccessStatusCode && bool.Parse(result);
                         return bCorrecto;
 
                     }
@@ -88,7 +85,7 @@ namespace RalveVel.Clases.API
             {
                 using (HttpClient httpClient = new HttpClient())
                 {
-                    using (var request = new HttpRequestMessage(new HttpMethod("POST"), $"" + Globales.Servidor + "Login/generaPassword"))
+                    using (var request = new HttpRequestMessage(new HttpMethod("POST"), Globales.Servidor + "Login/generaPassword"))
                     {
                         JObject data = new JObject();
                         data.Add("Cif", Cif);
@@ -99,7 +96,7 @@ namespace RalveVel.Clases.API
                         request.Content = httpContent;
                         var requestResult = await httpClient.SendAsync(request);
                         var result = await requestResult.Content.ReadAsStringAsync();
-                        bool bCorrecto = requestResult.IsSuccessStatusCode && bool.Parse(result.ToString());
+                        bool bCorrecto = requestResult.IsSuccessStatusCode && bool.Parse(result);
                         return bCorrecto;
                     }
                 }
@@ -118,7 +115,7 @@ namespace RalveVel.Clases.API
 
             using (var httpClient = new HttpClient())
             {
-                using (var request = new HttpRequestMessage(new HttpMethod("POST"), $"" + Globales.Servidor + "Clientes/dameListadoComercial"))
+                using (var request = new HttpRequestMessage(new HttpMethod("POST"), Globales.Servidor + "Clientes/dameListadoComercial"))
                 {
                     JObject data = new JObject();
                     data.Add("sSession", "");
@@ -146,7 +143,7 @@ namespace RalveVel.Clases.API
 
             using (var httpClient = new HttpClient())
             {
-                using (var request = new HttpRequestMessage(new HttpMethod("POST"), $"" + Globales.Servidor + "Clientes/dameCliente"))
+                using (var request = new HttpRequestMessage(new HttpMethod("POST"), Globales.Servidor + "Clientes/dameCliente"))
                 {
                     JObject data = new JObject();
                     data.Add("sSession", "");
@@ -172,7 +169,7 @@ namespace RalveVel.Clases.API
 
             using (var httpClient = new HttpClient())
             {
-                using (var request = new HttpRequestMessage(new HttpMethod("POST"), $"" + Globales.Servidor + "Clientes/dameListadoClientesCentros"))
+                using (var request = new HttpRequestMessage(new HttpMethod("POST"), Globales.Servidor + "Clientes/dameListadoClientesCentros"))
                 {
                     JObject data = new JObject();
                     data.Add("sSession", "");
@@ -199,7 +196,7 @@ namespace RalveVel.Clases.API
 
             using (var httpClient = new HttpClient())
             {
-                using (var request = new HttpRequestMessage(new HttpMethod("POST"), $"" + Globales.Servidor + "Clientes/dameClienteCentro"))
+                using (var request = new HttpRequestMessage(new HttpMethod("POST"), Globales.Servidor + "Clientes/dameClienteCentro"))
                 {
                     JObject data = new JObject();
                     data.Add("sSession", "");
