@@ -208,10 +208,10 @@ public class Trabajos : Prueba
         escucha.Prefixes.Add($"http://127.0.0.1:{puerto}/");
         escucha.Start();
         _ = Task.Run(() => { while (escucha.IsListening) try { escucha.GetContext().Response.Close(); } catch (Exception) { } });
-        Web.fileURLExits($"http://127.0.0.1:{puerto}/"); // the first call in a process loads the HTTP stack, often past its 300 ms
+        Web.fileURLExists($"http://127.0.0.1:{puerto}/"); // the first call in a process loads the HTTP stack, often past its 300 ms
 
-        Assert.True(Web.fileURLExits($"http://127.0.0.1:{puerto}/logo.png"));
+        Assert.True(Web.fileURLExists($"http://127.0.0.1:{puerto}/logo.png"));
         escucha.Stop();
-        Assert.False(Web.fileURLExits($"http://127.0.0.1:{puerto}/logo.png"));
+        Assert.False(Web.fileURLExists($"http://127.0.0.1:{puerto}/logo.png"));
     }
 }

@@ -6,24 +6,20 @@ namespace RalveVel.Clases
     public static class Web
     {
 
-        public static bool fileURLExits(string sURL)
+        public static bool fileURLExists(string sURL)
         {
-            bool exits = false;
-
             try
             {
-                string url = sURL;
                 System.Net.HttpWebResponse response = null;
                 System.Net.HttpWebRequest request =
-                    (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
+                    (System.Net.HttpWebRequest)System.Net.WebRequest.Create(sURL);
                 request.Method = "HEAD";
 
                 try
                 {
                     request.Timeout = 300;
                     response = (System.Net.HttpWebResponse)request.GetResponse();
-                    exits = true;
-                    return exits;
+                    return true;
                 }
                 catch
                 {
@@ -40,8 +36,7 @@ namespace RalveVel.Clases
             }
             catch
             {
-                exits = false;
-                return exits;
+                return false;
             }
         }
 
