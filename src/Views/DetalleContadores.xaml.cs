@@ -19,7 +19,7 @@ namespace PelriMex.Views
             {
                 try
                 {
-                    List<CONT_LECTURAS_CONTADORES> _lista = await Clases.API.Contadores.dameDetalleContadoAsync(Globales.oCliente.COD_CLIENTE, oCONTADOR.IDENTIFICADOR_ELEMENTO_ASOCIADO, "");
+                    List<CONT_LECTURAS_CONTADORES> _lista = await Clases.API.Contadores.dameDetalleContadorAsync(Globales.oCliente.COD_CLIENTE, oCONTADOR.IDENTIFICADOR_ELEMENTO_ASOCIADO, "");
                     LecturasListView.ItemsSource = _lista;
                 }
                 catch (Exception ex)

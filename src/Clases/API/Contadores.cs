@@ -34,7 +34,7 @@ namespace PelriMex.Clases.API
                         JObject jsonObject = JObject.FromObject(jObject);
                         //Convertir JObject a StringContent
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
-                        request.Content = (json);
+                        request.Content = json;
 
                         return int.Parse(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
                     }
@@ -67,7 +67,7 @@ namespace PelriMex.Clases.API
                         JObject jsonObject = JObject.FromObject(jObject);
                         //Convertir JObject a StringContent
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
-                        request.Content = (json);
+                        request.Content = json;
 
                         return int.Parse(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
                     }
@@ -101,7 +101,7 @@ namespace PelriMex.Clases.API
                         JObject jsonObject = JObject.FromObject(jObject);
                         //Convertir JObject a StringContent
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
-                        request.Content = (json);
+                        request.Content = json;
 
                         lContadores = JsonConvert.DeserializeObject<List<CONTADORES>>(await (await client.SendAsync(request)).Content.ReadAsStringAsync());
                     }
@@ -116,7 +116,7 @@ namespace PelriMex.Clases.API
         /// <summary>
         /// Devuelve la lista de lecturas asociado a un contador de cliente
         /// </summary>
-        public async static Task<List<CONT_LECTURAS_CONTADORES>> dameDetalleContadoAsync(int CodCliente, string Contador, string sSession)
+        public async static Task<List<CONT_LECTURAS_CONTADORES>> dameDetalleContadorAsync(int CodCliente, string Contador, string sSession)
         {
             try
             {
@@ -137,7 +137,7 @@ namespace PelriMex.Clases.API
                         JObject jsonObject = JObject.FromObject(jObject);
                         //Convertir JObject a StringContent
                         var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
-                        request.Content = (json);
+                        request.Content = json;
 
                         lLecturas = JsonConvert.DeserializeObject<List<CONT_LECTURAS_CONTADORES>>(await (await client.SendAsync(request)).Content.ReadAsStringAsync());
                     }

@@ -35,7 +35,7 @@ namespace PelriMex.Clases.API
                     JObject jsonObject = JObject.FromObject(jObject);
                     //Convertir JObject a StringContent
                     var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
-                    request.Content = (json);
+                    request.Content = json;
 
                     lFacturas = JsonConvert.DeserializeObject<List<FACTURAS>>(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
                 }
@@ -123,7 +123,7 @@ namespace PelriMex.Clases.API
                     JObject jsonObject = JObject.FromObject(jObject);
                     //Convertir JObject a StringContent
                     var json = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
-                    request.Content = (json);
+                    request.Content = json;
 
                     //Ya convertimos a byte[]
                     bFile = client.SendAsync(request).Result.Content.ReadAsByteArrayAsync().Result;
